@@ -215,10 +215,10 @@ public static class Scenes {
 			result.plates[i - 1] = make("plate" + i, panel, 2.6f, 2.4f - 0.92f * (i - 1), -0.1f);
 			label(make("num", result.plates[i - 1], 0.6f, 0), "");
 		}
-		GameObject scroll = make("scroll", panel, -2, 0, -0.1f);
+		GameObject scroll = make("scroll", panel, -2, 2.8f, -0.1f);
 		result.scrollableArea = scroll.AddComponent<tk2dUIScrollableArea>();
 		result.scrollableArea.VisibleAreaLength = 5.6f;
-		result.content = make("content", scroll, 0, 2.8f);
+		result.content = make("content", scroll, 0, 0);
 		GameObject background = make("background", result.content, 0, -2.8f, 0.05f);
 		box(background, 4, 5.6f);
 		item(background, panel, "onTouchDown");
