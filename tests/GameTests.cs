@@ -177,13 +177,14 @@ public class GameTests {
 		string touching = string.Concat(Enumerable.Repeat("wait 0.2; tap background; ", 40));
 		string[] d = dumps(play(toGame + dishes + "wait 50; " + touching + "dump"));
 		Assert.Contains("PanelResult/scroll/content (-2.00, 2.80", d[0]);
-		string output = play(toGame + dishes + "wait 55; key Escape; wait 1; dump; tap buttonRetry; wait 0.1; dump");
+		string output = play(toGame + dishes + "wait 55; key Escape; wait 1; dump; tap buttonRetry; wait 0.1; dump; drag pan2 fence; wait 1; " + serve);
 		d = dumps(output);
 		Assert.Contains("PanelResult/scroll/content (-2.00, 3.20", d[0]);
 		Assert.Contains("PanelResult/tx", d[0]);
 		inOrder(output, "sound: play newScore", "sound: play effect5", "sound: play button", "scene: game");
-		Assert.Equal(0, StaticValues.currentScore);
 		Assert.Empty(lines(d[1], "PanelRight/done/food"));
+		// The first game's listeners are gone: the new game's one dish is counted once.
+		Assert.Single(StaticValues.resultDic.Values.SelectMany(v => v));
 	}
 
 	[Fact]

@@ -125,7 +125,7 @@ namespace UnityEngine {
 			string name = pendingScene;
 			pendingScene = null;
 			foreach (GameObject g in objects.ToArray()) {
-				if (g.transform.parentT == null && !g.kept && !g.destroyed) {
+				if (g.transform.parentT == null && !g.kept) {
 					Object.Destroy(g);
 				}
 			}
