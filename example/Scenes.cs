@@ -50,7 +50,6 @@ public static class Scenes {
 	static AudioSource source(GameObject g, string clipName) {
 		AudioSource s = g.AddComponent<AudioSource>();
 		s.clip = clip(clipName);
-		s.loop = true;
 		return s;
 	}
 

@@ -66,9 +66,6 @@ namespace UnityEngine {
 		public Transform transform {
 			get { return (Transform)components[0]; }
 		}
-		public GameObject gameObject {
-			get { return this; }
-		}
 		public bool activeInHierarchy {
 			get { return activeSelf && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy); }
 		}

@@ -49,9 +49,6 @@ namespace UnityEngine {
 		public static bool GetMouseButtonUp(int b) {
 			return up;
 		}
-		public static bool GetMouseButton(int b) {
-			return button;
-		}
 		public static bool GetKeyDown(KeyCode key) {
 			return keysDown.Contains(key);
 		}
@@ -70,7 +67,6 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 
 		public void Play() {

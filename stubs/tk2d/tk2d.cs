@@ -77,12 +77,11 @@ public class tk2dUIItem : MonoBehaviour {
 
 	public tk2dUIItem ParentUIItem {
 		get {
-			for (Transform t = transform.parent; t != null; t = t.parent) {
-				if (t.GetComponent<tk2dUIItem>() != null) {
-					return t.GetComponent<tk2dUIItem>();
-				}
+			tk2dUIItem item = null;
+			for (Transform t = transform.parent; t != null && item == null; t = t.parent) {
+				item = t.GetComponent<tk2dUIItem>();
 			}
-			return null;
+			return item;
 		}
 	}
 
