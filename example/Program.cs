@@ -100,13 +100,16 @@ public static class Program {
 	static string describe(GameObject g) {
 		Vector3 p = g.transform.position;
 		string line = string.Format("{0} ({1:F2}, {2:F2}, {3:F2})", path(g), p.x, p.y, p.z);
-		if (g.GetComponent<tk2dSprite>() != null) {
-			line += " sprite=" + g.GetComponent<tk2dSprite>().CurrentSprite.name;
+		tk2dSprite sprite = g.GetComponent<tk2dSprite>();
+		tk2dTextMesh text = g.GetComponent<tk2dTextMesh>();
+		Renderer renderer = g.GetComponent<Renderer>();
+		if (sprite != null) {
+			line += " sprite=" + sprite.CurrentSprite.name;
 		}
-		if (g.GetComponent<tk2dTextMesh>() != null) {
-			line += " text=" + g.GetComponent<tk2dTextMesh>().text;
+		if (text != null) {
+			line += " text=" + text.text;
 		}
-		if (g.GetComponent<Renderer>() != null && !g.GetComponent<Renderer>().enabled) {
+		if (renderer != null && !renderer.enabled) {
 			line += " hidden";
 		}
 		return line;

@@ -43,6 +43,17 @@ namespace UnityEngine {
 			return true;
 		}
 
+		// Sends to every behaviour of the object; false when none has the method.
+		internal static bool sendAll(GameObject g, string name, object arg) {
+			bool received = false;
+			foreach (Component c in g.components.ToArray()) {
+				if (c is MonoBehaviour b) {
+					received |= send(b, name, arg);
+				}
+			}
+			return received;
+		}
+
 		internal static void awake(MonoBehaviour b) {
 			b.awoken = true;
 			send(b, "Awake");
@@ -109,11 +120,7 @@ namespace UnityEngine {
 					if (o != t && a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y && a0.z <= b1.z && b0.z <= a1.z) {
 						now.Add((t, o));
 						if (!touching.Contains((t, o)) && t.live && o.live) {
-							foreach (Component c in t.gameObject.components.ToArray()) {
-								if (c is MonoBehaviour b) {
-									send(b, "OnTriggerEnter", o);
-								}
-							}
+							sendAll(t.gameObject, "OnTriggerEnter", o);
 						}
 					}
 				}

@@ -103,13 +103,7 @@ namespace UnityEngine {
 
 		// Calls the named method on every behaviour of this object, with or without the argument.
 		public void SendMessage(string methodName, object value) {
-			bool received = false;
-			foreach (Component c in components.ToArray()) {
-				if (c is MonoBehaviour mb) {
-					received |= EngineHost.send(mb, methodName, value);
-				}
-			}
-			if (!received) {
+			if (!EngineHost.sendAll(this, methodName, value)) {
 				System.Console.Error.WriteLine("SendMessage " + methodName + " has no receiver!");
 			}
 		}
