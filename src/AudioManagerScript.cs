@@ -31,8 +31,8 @@ public class AudioManagerScript {
 	}
 	
 	/// <summary>
-	/// Each effect call below is silently dropped while Exchange.isEffect is false, including
-	/// bundle setup, mute and stop.
+	/// Each effect call below that plays a sound is silently dropped while Exchange.isEffect is
+	/// false; bundle setup, mute and stops go through, so a sound already playing can end.
 	/// </summary>
 	public void playButton(){
 		if(Exchange.isEffect){
@@ -65,9 +65,7 @@ public class AudioManagerScript {
 	}
 
 	public void closeFoodPut(){
-		if(Exchange.isEffect){
-			mainAudioScript.closeFoodPut();
-		}
+		mainAudioScript.closeFoodPut();
 	}
 	
 	public void playFoodPut(){
@@ -89,7 +87,7 @@ public class AudioManagerScript {
 	}
 	
 	public void playLu(bool isPlay){
-		if(Exchange.isEffect){
+		if(Exchange.isEffect||!isPlay){
 			mainAudioScript.playLu(isPlay);
 		}
 	}
@@ -101,7 +99,7 @@ public class AudioManagerScript {
 	}
 	
 	public void playLiao(bool isHold){
-		if(Exchange.isEffect){
+		if(Exchange.isEffect||!isHold){
 			mainAudioScript.playLiao(isHold);
 		}
 	}
@@ -113,9 +111,7 @@ public class AudioManagerScript {
 	}
 
 	public void setEffectCommon(AssetBundle bundle){
-		if(Exchange.isEffect){
-			mainAudioScript.setEffectCommon(bundle);
-		}
+		mainAudioScript.setEffectCommon(bundle);
 	}
 
 	public void playEffect(int i){
@@ -125,9 +121,7 @@ public class AudioManagerScript {
 	}
 	
 	public void muteEffect(){
-		if(Exchange.isEffect){
-			mainAudioScript.muteEffect();
-		}
+		mainAudioScript.muteEffect();
 	}
 	
 	public void playHaha(){
@@ -137,8 +131,6 @@ public class AudioManagerScript {
 	}
 	
 	public void stopHaha(){
-		if(Exchange.isEffect){
-			mainAudioScript.stopHaha();
-		}
+		mainAudioScript.stopHaha();
 	}
 }

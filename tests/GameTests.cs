@@ -209,10 +209,17 @@ public class GameTests {
 
 	[Fact]
 	public void SoundFollowsSettingsAndScreensGetTheirLayouts() {
-		Assert.DoesNotContain("sound:", play(toGame + "drag pan2 fence; wait 1; key Escape", "bb_guide=1 bgSound=false effectSound=false"));
 		string musicOff = play("", "bgSound=false");
 		Assert.Contains("sound: play effect1", musicOff);
 		Assert.DoesNotContain("sound: play bg", musicOff);
+		Assert.DoesNotContain("sound:", play(toGame + "drag pan2 fence; wait 1; key Escape", "bb_guide=1 bgSound=false effectSound=false"));
+		// Effect clips handed over while effects are off are the ones played once they are on.
+		ItselfAudio audio = GameObject.FindGameObjectWithTag("audio").GetComponent<ItselfAudio>();
+		AudioClip[] effects = audio.effects;
+		AudioManagerScript.getInstance().setEffectCommon(new AssetBundle { assets = effects.Reverse().ToArray() });
+		string bundled = play("");
+		audio.effects = effects;
+		Assert.Contains("sound: play effect6", bundled);
 		string wide = play("dump; " + toGame + "wait 61; dump", "bb_guide=1", "1280x720");
 		Assert.Contains("home/PanelHome/buttonStart (0.00, -2.16", wide);
 		Assert.Contains("game/stove/pan1 (-4.67, -2.60", wide);
