@@ -157,7 +157,7 @@ public class Food : MonoBehaviour{
 				ray.origin = transform.TransformPoint(vertex);
 				ray.direction = transform.parent.position - transform.TransformPoint(vertex);
 				RaycastHit hit;
-				if(transform.parent.GetComponent<MeshCollider>().GetComponent<Collider>().Raycast(ray,out hit,20f)){
+				if(transform.parent.GetComponent<MeshCollider>().Raycast(ray,out hit,20f)){
 					isCollider++;
 				}
 				else{
@@ -353,7 +353,7 @@ public class Food : MonoBehaviour{
 				ray.origin = transform.TransformPoint(vertices[i-1]);
 				ray.direction = transform.parent.position - transform.TransformPoint(vertices[i-1]);
 				RaycastHit hit;
-				if(transform.parent.GetComponent<MeshCollider>().GetComponent<Collider>().Raycast(ray,out hit,20f)){
+				if(transform.parent.GetComponent<MeshCollider>().Raycast(ray,out hit,20f)){
 					isCollider = false;
 					break;
 				}
@@ -568,7 +568,7 @@ public class Food : MonoBehaviour{
 			ray.origin = transform.TransformPoint(vertex);
 			ray.direction = transform.parent.position - transform.TransformPoint(vertex);
 			RaycastHit hit;
-			if(transform.parent.GetComponent<MeshCollider>().GetComponent<Collider>().Raycast(ray,out hit,20f)){
+			if(transform.parent.GetComponent<MeshCollider>().Raycast(ray,out hit,20f)){
 				isCollider++;
 			}
 			else{

@@ -137,7 +137,7 @@ public class PanelResult : MonoBehaviour {
 					}else{
 						item.Value[j-1].transform.localPosition=new Vector3(Random.Range(-1.0f,1.0f),Random.Range(-0.3f,0.3f),0);
 					}
-					item.Value[j-1].GetComponent<tk2dSprite>().GetComponent<Renderer>().sortingLayerName="up";
+					item.Value[j-1].GetComponent<Renderer>().sortingLayerName="up";
 					item.Value[j-1].SetActive(true);
 				}
 				p.transform.localPosition -= new Vector3(8,0,0);

@@ -30,7 +30,7 @@ public class Plate : MonoBehaviour {
 			RaycastHit hit;
 			// The drop counts only when the pointer ray hits the fence collider within 20 units.
 			// Otherwise the box travels back at 20 units per second.
-			if(fence.GetComponent<MeshCollider>().GetComponent<Collider>().Raycast(ray, out hit, 20)){
+			if(fence.GetComponent<MeshCollider>().Raycast(ray, out hit, 20)){
 				box.transform.localScale=new Vector3(1.3f,1.3f,1);
 				transform.localPosition=new Vector3(transform.localPosition.x,transform.localPosition.y,0);
 				Messenger.Broadcast<GameObject>("cookFood",this.gameObject);
