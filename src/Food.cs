@@ -112,8 +112,8 @@ public class Food : MonoBehaviour{
 		if(isReady){
 			isHold = false;
 			transform.parent = fence.transform;
-			int isCollider = 0;
-			int isClearOfCollider = 0;
+			int hitCount = 0;
+			int clearCount = 0;
 			index = 1;
 			// Positions compared at three decimals: an unmoved release counts as a tap, which
 			// flips instead of moving.
@@ -158,16 +158,16 @@ public class Food : MonoBehaviour{
 				ray.direction = transform.parent.position - transform.TransformPoint(vertex);
 				RaycastHit hit;
 				if(transform.parent.GetComponent<MeshCollider>().Raycast(ray,out hit,20f)){
-					isCollider++;
+					hitCount++;
 				}
 				else{
-					isClearOfCollider++;
+					clearCount++;
 				}
 			}
 
 			// All outline points hitting the fence collider means the item was dropped off the
 			// grill; only then is a "done" target under the pointer checked.
-			if(isCollider == vertices.Count){
+			if(hitCount == vertices.Count){
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit;
 				if(Physics.Raycast(ray,out hit,10f)){
@@ -185,7 +185,7 @@ public class Food : MonoBehaviour{
 					moveToFence();
 				}
 			}
-			else if(isClearOfCollider == vertices.Count){
+			else if(clearCount == vertices.Count){
 				isReady = true;
 				transform.localPosition += new Vector3(0,0,-GetComponent<tk2dSprite>().SortingOrder*0.001f);
 				if(isGuide == 2){
@@ -347,14 +347,14 @@ public class Food : MonoBehaviour{
 		// Speed-based slide toward the fence centre; each update resumes ray tests from index, so
 		// points already found clear are not retested.
 		transform.DOLocalMove(new Vector3(0f,0f,-0.2f),8).SetSpeedBased().OnUpdate(()=>{
-			bool isCollider = true;
+			bool isClear = true;
 			for(int i = index;i<=vertices.Count;i++){
 				Ray ray = new Ray();
 				ray.origin = transform.TransformPoint(vertices[i-1]);
 				ray.direction = transform.parent.position - transform.TransformPoint(vertices[i-1]);
 				RaycastHit hit;
 				if(transform.parent.GetComponent<MeshCollider>().Raycast(ray,out hit,20f)){
-					isCollider = false;
+					isClear = false;
 					break;
 				}
 				else{
@@ -363,7 +363,7 @@ public class Food : MonoBehaviour{
 			}
 			// Once every point tests clear the slide stops early, leaving the item just inside the
 			// fence rather than at its centre.
-			if(isCollider){
+			if(isClear){
 				if(isGuide == 2){
 					if(guideHand != null){
 						guideHand.GetComponent<MeshRenderer>().enabled = true;
@@ -559,8 +559,8 @@ public class Food : MonoBehaviour{
 		if(StaticValues.currentMaxOrder < GetComponent<tk2dSprite>().SortingOrder){
 			StaticValues.currentMaxOrder = GetComponent<tk2dSprite>().SortingOrder;
 		}
-		int isCollider = 0;
-		int isClearOfCollider = 0;
+		int hitCount = 0;
+		int clearCount = 0;
 
 		index = 1;
 		foreach(Vector3 vertex in vertices){
@@ -569,18 +569,18 @@ public class Food : MonoBehaviour{
 			ray.direction = transform.parent.position - transform.TransformPoint(vertex);
 			RaycastHit hit;
 			if(transform.parent.GetComponent<MeshCollider>().Raycast(ray,out hit,20f)){
-				isCollider++;
+				hitCount++;
 			}
 			else{
-				isClearOfCollider++;
+				clearCount++;
 			}
 		}
-		if(isCollider == vertices.Count){
+		if(hitCount == vertices.Count){
 			moveToFence();
 			// Every placement starts the 0.5 s cooking timer, whichever way the item settles.
 			InvokeRepeating("onTime",0f,0.5f);
 		}
-		else if(isClearOfCollider == vertices.Count){
+		else if(clearCount == vertices.Count){
 			moveToSpread(tmpPosition);
 			InvokeRepeating("onTime",0f,0.5f);
 		}
