@@ -151,19 +151,13 @@ public class PanelResult : MonoBehaviour {
 		if(Y>0){
 			content.transform.DOLocalMoveY(Y,0.3f+(i-2)*0.3f).SetDelay(1.1f);
 		}
-		int t1 = PlayerPrefs.GetInt ("bb_top1", 0);
-		int t2 = PlayerPrefs.GetInt ("bb_top2", 0);
-		int t3 = PlayerPrefs.GetInt ("bb_top3", 0);
-		int t4 = PlayerPrefs.GetInt ("bb_top4", 0);
-		int t5 = PlayerPrefs.GetInt ("bb_top5", 0);
-		int t6 = PlayerPrefs.GetInt ("bb_top6", 0);
 		List<int> tops = new List<int> ();
-		tops.Add (t1);
-		tops.Add (t2);
-		tops.Add (t3);
-		tops.Add (t4);
-		tops.Add (t5);
-		tops.Add (t6);
+		tops.Add (PlayerPrefs.GetInt ("bb_top1", 0));
+		tops.Add (PlayerPrefs.GetInt ("bb_top2", 0));
+		tops.Add (PlayerPrefs.GetInt ("bb_top3", 0));
+		tops.Add (PlayerPrefs.GetInt ("bb_top4", 0));
+		tops.Add (PlayerPrefs.GetInt ("bb_top5", 0));
+		tops.Add (PlayerPrefs.GetInt ("bb_top6", 0));
 		bool isNew = false;
 		int tempP = 0;
 		int tempIndex=0;
